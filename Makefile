@@ -1,4 +1,4 @@
-# Builds the C# library against the Unity stand-in and runs its NUnit tests.
+# Builds the C# library against the Unity stand-in, runs its NUnit tests, then the Java activity's Robolectric tests.
 CS = target/cs
 
 $(CS)/UnityEngine.dll: stubs/UnityEngine.cs
@@ -17,6 +17,7 @@ $(CS)/Example.exe: example/Example.cs $(CS)/AndroidCommons.dll
 .PHONY: test example
 test: $(CS)/AndroidCommons.Tests.dll
 	nunit-console -nologo -noresult $<
+	mvn -B test
 
 example: $(CS)/Example.exe
 	mono $<
