@@ -9,10 +9,17 @@ import android.net.Uri;
 import android.os.Bundle;
 import android.os.Environment;
 import android.os.Vibrator;
+import android.provider.MediaStore;
 import android.util.Log;
 import android.widget.Toast;
 
+import com.unity3d.player.UnityPlayer;
 import com.unity3d.player.UnityPlayerActivity;
+
+import java.io.File;
+import java.util.ArrayList;
+import java.util.Arrays;
+import java.util.List;
 
 /**
  * The Unity main activity whose members the C# library AndroidCommons calls by name. Unity calls them from its
@@ -22,7 +29,11 @@ public class AndroidCommonsActivity extends UnityPlayerActivity {
     /** The external storage folder's absolute path, read by AndroidCommons.externalDataPath. */
     public String externalDataPath;
 
+    private static final int CAPTURE_REQUEST = 1;
+
     private boolean flashOn;
+    private File captureFile;
+    private String[] captureHandler;
 
     @Override
     protected void onCreate(Bundle savedInstanceState) {
@@ -109,5 +120,86 @@ public class AndroidCommonsActivity extends UnityPlayerActivity {
         runOnUiThread(() -> new AlertDialog.Builder(this).setTitle(title).setMessage(message)
                 .setPositiveButton(yes, (dialog, which) -> openURLNoPrompt(url))
                 .setNegativeButton(no, null).show());
+    }
+
+    public void takePicture(String handlerGameObject, String methodName) {
+        capture(new Intent(MediaStore.ACTION_IMAGE_CAPTURE), "IMG_", ".jpg", handlerGameObject, methodName);
+    }
+
+    public void shootVideo(String handlerGameObject, String methodName, int maxDurationSec, boolean mmsQuality) {
+        Intent intent = new Intent(MediaStore.ACTION_VIDEO_CAPTURE).putExtra(MediaStore.EXTRA_DURATION_LIMIT, maxDurationSec)
+                .putExtra(MediaStore.EXTRA_VIDEO_QUALITY, mmsQuality ? 0 : 1);
+        capture(intent, "VID_", ".mp4", handlerGameObject, methodName);
+    }
+
+    /** Starts the camera saving to a new file under externalDataPath; onActivityResult sends that file's path. */
+    private void capture(Intent intent, String prefix, String extension, String handlerGameObject, String methodName) {
+        captureFile = new File(externalDataPath, prefix + System.currentTimeMillis() + extension);
+        captureHandler = new String[] {handlerGameObject, methodName};
+        startActivityForResult(intent.putExtra(MediaStore.EXTRA_OUTPUT, Uri.fromFile(captureFile)), CAPTURE_REQUEST);
+    }
+
+    @Override
+    protected void onActivityResult(int requestCode, int resultCode, Intent data) {
+        super.onActivityResult(requestCode, resultCode, data);
+        if (requestCode == CAPTURE_REQUEST) {
+            String path = resultCode == RESULT_OK ? captureFile.getAbsolutePath() : "";
+            UnityPlayer.UnitySendMessage(captureHandler[0], captureHandler[1], path);
+        }
+    }
+
+    public void openFile(String handlerGameObject, String methodName) {
+        choose(new File(externalDataPath), false, null, handlerGameObject, methodName);
+    }
+
+    public void openDirectory(String handlerGameObject, String methodName) {
+        openDirectory(handlerGameObject, methodName, "Choose a folder");
+    }
+
+    public void openDirectory(String handlerGameObject, String methodName, String title) {
+        choose(new File(externalDataPath), true, title, handlerGameObject, methodName);
+    }
+
+    /**
+     * Lists a folder in a dialog: picking a folder (or "..") lists that one, picking a file sends its path, and
+     * cancel sends "". A folder chooser leaves files out and has a button that sends the shown folder.
+     */
+    private void choose(final File folder, final boolean foldersOnly, final String title,
+            final String handlerGameObject, final String methodName) {
+        final List<File> entries = new ArrayList<>();
+        final List<String> names = new ArrayList<>();
+        if (folder.getParentFile() != null) {
+            entries.add(folder.getParentFile());
+            names.add("..");
+        }
+        File[] children = folder.listFiles();
+        if (children != null) {
+            Arrays.sort(children);
+            for (File child : children) {
+                if (child.isDirectory() || !foldersOnly) {
+                    entries.add(child);
+                    names.add(child.isDirectory() ? child.getName() + "/" : child.getName());
+                }
+            }
+        }
+        runOnUiThread(() -> {
+            AlertDialog.Builder builder = new AlertDialog.Builder(this)
+                    .setTitle(title == null ? folder.getAbsolutePath() : title)
+                    .setItems(names.toArray(new String[0]), (dialog, which) -> {
+                        File picked = entries.get(which);
+                        if (picked.isDirectory()) {
+                            choose(picked, foldersOnly, title, handlerGameObject, methodName);
+                        } else {
+                            UnityPlayer.UnitySendMessage(handlerGameObject, methodName, picked.getAbsolutePath());
+                        }
+                    })
+                    .setNegativeButton("Cancel", (dialog, which) -> dialog.cancel())
+                    .setOnCancelListener(dialog -> UnityPlayer.UnitySendMessage(handlerGameObject, methodName, ""));
+            if (foldersOnly) {
+                builder.setPositiveButton("Choose", (dialog, which) ->
+                        UnityPlayer.UnitySendMessage(handlerGameObject, methodName, folder.getAbsolutePath()));
+            }
+            builder.show();
+        });
     }
 }
