@@ -2,15 +2,24 @@ package obvazo.android;
 
 import android.app.AlertDialog;
 import android.content.Intent;
+import android.hardware.Sensor;
+import android.hardware.SensorEvent;
+import android.hardware.SensorEventListener;
+import android.hardware.SensorManager;
 import android.hardware.camera2.CameraAccessException;
 import android.hardware.camera2.CameraCharacteristics;
 import android.hardware.camera2.CameraManager;
+import android.location.LocationListener;
+import android.location.LocationManager;
 import android.net.Uri;
 import android.os.Bundle;
 import android.os.Environment;
+import android.os.Looper;
 import android.os.Vibrator;
 import android.provider.MediaStore;
 import android.util.Log;
+import android.view.Menu;
+import android.view.MenuItem;
 import android.widget.Toast;
 
 import com.unity3d.player.UnityPlayer;
@@ -34,6 +43,22 @@ public class AndroidCommonsActivity extends UnityPlayerActivity {
     private boolean flashOn;
     private File captureFile;
     private String[] captureHandler;
+    /** The added options menu items, as {label, handlerGameObject, methodName}; used on the UI thread only. */
+    private final List<String[]> menuItems = new ArrayList<>();
+    private volatile double[] geolocation;
+    private final LocationListener locationListener = location ->
+            geolocation = new double[] {location.getLatitude(), location.getLongitude(), location.getAltitude()};
+    private volatile float light;
+    private final SensorEventListener lightListener = new SensorEventListener() {
+        @Override
+        public void onSensorChanged(SensorEvent event) {
+            light = event.values[0];
+        }
+
+        @Override
+        public void onAccuracyChanged(Sensor sensor, int accuracy) {
+        }
+    };
 
     @Override
     protected void onCreate(Bundle savedInstanceState) {
@@ -201,5 +226,80 @@ public class AndroidCommonsActivity extends UnityPlayerActivity {
             }
             builder.show();
         });
+    }
+
+    public void addOptionsMenuItem(String label, String handlerGameObject, String methodName) {
+        runOnUiThread(() -> {
+            menuItems.add(new String[] {label, handlerGameObject, methodName});
+            invalidateOptionsMenu();
+        });
+    }
+
+    public void clearOptionsMenu() {
+        runOnUiThread(() -> {
+            menuItems.clear();
+            invalidateOptionsMenu();
+        });
+    }
+
+    public void openOptionsMenuOnUIThread() {
+        runOnUiThread(this::openOptionsMenu);
+    }
+
+    public void closeOptionsMenuOnUIThread() {
+        runOnUiThread(this::closeOptionsMenu);
+    }
+
+    @Override
+    public boolean onCreateOptionsMenu(Menu menu) {
+        for (int i = 0; i < menuItems.size(); i++) {
+            menu.add(Menu.NONE, i, i, menuItems.get(i)[0]);
+        }
+        return super.onCreateOptionsMenu(menu);
+    }
+
+    /** An added item sends its label to its handler. */
+    @Override
+    public boolean onOptionsItemSelected(MenuItem item) {
+        int id = item.getItemId();
+        if (id < 0 || id >= menuItems.size()) {
+            return super.onOptionsItemSelected(item);
+        }
+        String[] picked = menuItems.get(id);
+        UnityPlayer.UnitySendMessage(picked[1], picked[2], picked[0]);
+        return true;
+    }
+
+    public void startLocalization() {
+        startLocalization(1000, 1);
+    }
+
+    /** Asks for GPS fixes at most every minTime milliseconds and minDistance meters, delivered on the UI thread. */
+    public void startLocalization(long minTime, float minDistance) {
+        getSystemService(LocationManager.class).requestLocationUpdates(LocationManager.GPS_PROVIDER, minTime, minDistance,
+                locationListener, Looper.getMainLooper());
+    }
+
+    public void stopLocalization() {
+        getSystemService(LocationManager.class).removeUpdates(locationListener);
+    }
+
+    /** Latitude, longitude and altitude of the latest fix; null before the first. */
+    public double[] getGeolocation() {
+        return geolocation;
+    }
+
+    public void startSensor() {
+        SensorManager sensors = getSystemService(SensorManager.class);
+        sensors.registerListener(lightListener, sensors.getDefaultSensor(Sensor.TYPE_LIGHT), SensorManager.SENSOR_DELAY_NORMAL);
+    }
+
+    public void stopSensor() {
+        getSystemService(SensorManager.class).unregisterListener(lightListener);
+    }
+
+    /** The light sensor's latest value. */
+    public float getSensor() {
+        return light;
     }
 }
