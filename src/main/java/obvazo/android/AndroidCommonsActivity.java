@@ -29,6 +29,7 @@ import java.io.File;
 import java.util.ArrayList;
 import java.util.Arrays;
 import java.util.List;
+import java.util.Locale;
 
 /**
  * The Unity main activity whose members the C# library AndroidCommons calls by name. Unity calls them from its
@@ -49,6 +50,7 @@ public class AndroidCommonsActivity extends UnityPlayerActivity {
     private final LocationListener locationListener = location ->
             geolocation = new double[] {location.getLatitude(), location.getLongitude(), location.getAltitude()};
     private volatile float light;
+    volatile Thread scanThread;
     private final SensorEventListener lightListener = new SensorEventListener() {
         @Override
         public void onSensorChanged(SensorEvent event) {
@@ -301,5 +303,52 @@ public class AndroidCommonsActivity extends UnityPlayerActivity {
     /** The light sensor's latest value. */
     public float getSensor() {
         return light;
+    }
+
+    /**
+     * Walks path and its sub-folders on a background thread for files whose names end, ignoring case, with one of
+     * the |-separated extensions, then sends their paths joined by |. A killed scan sends nothing.
+     */
+    public void scanFiles(String handlerGameObject, String methodName, String path, String filter) {
+        String[] extensions = filter.toLowerCase(Locale.ROOT).split("\\|");
+        Thread scan = new Thread(() -> {
+            StringBuilder found = new StringBuilder();
+            walk(new File(path), extensions, found);
+            if (!Thread.currentThread().isInterrupted()) {
+                UnityPlayer.UnitySendMessage(handlerGameObject, methodName, found.toString());
+            }
+        });
+        scanThread = scan;
+        scan.start();
+    }
+
+    private static void walk(File folder, String[] extensions, StringBuilder found) {
+        File[] children = folder.listFiles();
+        if (children == null) {
+            return;
+        }
+        for (File child : children) {
+            if (Thread.currentThread().isInterrupted()) {
+                return;
+            }
+            if (child.isDirectory()) {
+                walk(child, extensions, found);
+                continue;
+            }
+            String name = child.getName().toLowerCase(Locale.ROOT);
+            for (String extension : extensions) {
+                if (name.endsWith(extension)) {
+                    found.append(found.length() > 0 ? "|" : "").append(child.getAbsolutePath());
+                    break;
+                }
+            }
+        }
+    }
+
+    public void killFileScan() {
+        Thread scan = scanThread;
+        if (scan != null) {
+            scan.interrupt();
+        }
     }
 }
