@@ -50,7 +50,6 @@ public class AndroidCommonsActivity extends UnityPlayerActivity {
     private final LocationListener locationListener = location ->
             geolocation = new double[] {location.getLatitude(), location.getLongitude(), location.getAltitude()};
     private volatile float light;
-    volatile Thread scanThread;
     private final SensorEventListener lightListener = new SensorEventListener() {
         @Override
         public void onSensorChanged(SensorEvent event) {
@@ -61,6 +60,8 @@ public class AndroidCommonsActivity extends UnityPlayerActivity {
         public void onAccuracyChanged(Sensor sensor, int accuracy) {
         }
     };
+    /** The latest file scan; package-visible so that tests can wait for it. */
+    volatile Thread scanThread;
 
     @Override
     protected void onCreate(Bundle savedInstanceState) {
