@@ -736,11 +736,11 @@ namespace ObvaZo.Android {
 		public static Texture2D File2Texture (string path) {
 			// Any exception while loading yields null instead of propagating to the caller.
 			try {
-				WWW www = new WWW("file://"+path);
-				// Blocks the calling thread until loading completes, so the method returns a
-				// finished texture synchronously.
-				while (!www.isDone) {}
-				return www.texture;
+				// Reads and decodes the file on the calling thread, so the method returns a
+				// finished texture synchronously without waiting for frames.
+				Texture2D texture = new Texture2D(2, 2);
+				texture.LoadImage(System.IO.File.ReadAllBytes(path));
+				return texture;
 			} catch {
 				return null;
 			}

@@ -3,7 +3,6 @@
 // in their C# types, for the tests and the example to read.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 
 namespace UnityEngine {
@@ -70,21 +69,16 @@ namespace UnityEngine {
 		}
 	}
 
+	///<summary>Keeps the bytes that it is given in place of decoding them.</summary>
 	public class Texture2D {
-		public readonly byte[] data;
+		public byte[] data;
 
-		public Texture2D (byte[] data) {
-			this.data = data;
+		public Texture2D (int width, int height) {
 		}
-	}
 
-	///<summary>Loads a <c>file://</c> url at once; a missing file throws.</summary>
-	public class WWW {
-		public readonly Texture2D texture;
-		public readonly bool isDone = true;
-
-		public WWW (string url) {
-			texture = new Texture2D (File.ReadAllBytes (new Uri (url).LocalPath));
+		public bool LoadImage (byte[] data) {
+			this.data = data;
+			return true;
 		}
 	}
 }
