@@ -41,22 +41,22 @@ namespace ObvaZo.Android {
 			// field in between, the loop retries, so no subscriber is lost. Delegate.Combine with
 			// a null list simply returns the new handler.
 			add{
-				Callback c;
-				Callback stub;
+				Callback current;
+				Callback updated;
 				do {
-					c = pickedCallback;
-					stub = (Callback) System.Delegate.Combine (c, value);
-				} while (System.Threading.Interlocked.CompareExchange (ref pickedCallback, stub, c) != c);
+					current = pickedCallback;
+					updated = (Callback) System.Delegate.Combine (current, value);
+				} while (System.Threading.Interlocked.CompareExchange (ref pickedCallback, updated, current) != current);
 			}
 			// Lock-free remove, mirroring the add loop. Removing a handler that was never added
 			// leaves the list unchanged, and removing the last one sets the field back to null.
 			remove{
-				Callback c;
-				Callback stub;
+				Callback current;
+				Callback updated;
 				do {
-					c = pickedCallback;
-					stub = (Callback) System.Delegate.Remove (c, value);
-				} while (System.Threading.Interlocked.CompareExchange (ref pickedCallback, stub, c) != c);
+					current = pickedCallback;
+					updated = (Callback) System.Delegate.Remove (current, value);
+				} while (System.Threading.Interlocked.CompareExchange (ref pickedCallback, updated, current) != current);
 			}
 		}
 		
@@ -68,21 +68,21 @@ namespace ObvaZo.Android {
 			// Same compare-and-swap pattern as FilePicked. Retry until the new list replaces
 			// exactly the list that was read.
 			add{
-				Callback c;
-				Callback stub;
+				Callback current;
+				Callback updated;
 				do {
-					c = optionsMenuCallback;
-					stub = (Callback) System.Delegate.Combine (c, value);
-				} while (System.Threading.Interlocked.CompareExchange (ref optionsMenuCallback, stub, c) != c);
+					current = optionsMenuCallback;
+					updated = (Callback) System.Delegate.Combine (current, value);
+				} while (System.Threading.Interlocked.CompareExchange (ref optionsMenuCallback, updated, current) != current);
 			}
 			// Same compare-and-swap removal. An absent handler leaves the list unchanged.
 			remove{
-				Callback c;
-				Callback stub;
+				Callback current;
+				Callback updated;
 				do {
-					c = optionsMenuCallback;
-					stub = (Callback) System.Delegate.Remove (c, value);
-				} while (System.Threading.Interlocked.CompareExchange (ref optionsMenuCallback, stub, c) != c);
+					current = optionsMenuCallback;
+					updated = (Callback) System.Delegate.Remove (current, value);
+				} while (System.Threading.Interlocked.CompareExchange (ref optionsMenuCallback, updated, current) != current);
 			}
 		}
 		
@@ -93,21 +93,21 @@ namespace ObvaZo.Android {
 		public static event Callback PictureTaken{
 			// Same compare-and-swap pattern as FilePicked.
 			add{
-				Callback c;
-				Callback stub;
+				Callback current;
+				Callback updated;
 				do {
-					c = pictureTakenCallback;
-					stub = (Callback) System.Delegate.Combine (c, value);
-				} while (System.Threading.Interlocked.CompareExchange (ref pictureTakenCallback, stub, c) != c);
+					current = pictureTakenCallback;
+					updated = (Callback) System.Delegate.Combine (current, value);
+				} while (System.Threading.Interlocked.CompareExchange (ref pictureTakenCallback, updated, current) != current);
 			}
 			// Same compare-and-swap removal as FilePicked.
 			remove{
-				Callback c;
-				Callback stub;
+				Callback current;
+				Callback updated;
 				do {
-					c = pictureTakenCallback;
-					stub = (Callback) System.Delegate.Remove (c, value);
-				} while (System.Threading.Interlocked.CompareExchange (ref pictureTakenCallback, stub, c) != c);
+					current = pictureTakenCallback;
+					updated = (Callback) System.Delegate.Remove (current, value);
+				} while (System.Threading.Interlocked.CompareExchange (ref pictureTakenCallback, updated, current) != current);
 			}
 		}
 		
@@ -118,21 +118,21 @@ namespace ObvaZo.Android {
 		public static event Callback VideoCaptured{
 			// Same compare-and-swap pattern as FilePicked.
 			add{
-				Callback c;
-				Callback stub;
+				Callback current;
+				Callback updated;
 				do {
-					c = videoCapturedCallback;
-					stub = (Callback) System.Delegate.Combine (c, value);
-				} while (System.Threading.Interlocked.CompareExchange (ref videoCapturedCallback, stub, c) != c);
+					current = videoCapturedCallback;
+					updated = (Callback) System.Delegate.Combine (current, value);
+				} while (System.Threading.Interlocked.CompareExchange (ref videoCapturedCallback, updated, current) != current);
 			}
 			// Same compare-and-swap removal as FilePicked.
 			remove{
-				Callback c;
-				Callback stub;
+				Callback current;
+				Callback updated;
 				do {
-					c = videoCapturedCallback;
-					stub = (Callback) System.Delegate.Remove (c, value);
-				} while (System.Threading.Interlocked.CompareExchange (ref videoCapturedCallback, stub, c) != c);
+					current = videoCapturedCallback;
+					updated = (Callback) System.Delegate.Remove (current, value);
+				} while (System.Threading.Interlocked.CompareExchange (ref videoCapturedCallback, updated, current) != current);
 			}
 		}
 		
@@ -143,21 +143,21 @@ namespace ObvaZo.Android {
 		public static event Callback DirectoryChosen{
 			// Same compare-and-swap pattern as FilePicked.
 			add{
-				Callback c;
-				Callback stub;
+				Callback current;
+				Callback updated;
 				do {
-					c = directoryChosenCallback;
-					stub = (Callback) System.Delegate.Combine (c, value);
-				} while (System.Threading.Interlocked.CompareExchange (ref directoryChosenCallback, stub, c) != c);
+					current = directoryChosenCallback;
+					updated = (Callback) System.Delegate.Combine (current, value);
+				} while (System.Threading.Interlocked.CompareExchange (ref directoryChosenCallback, updated, current) != current);
 			}
 			// Same compare-and-swap removal as FilePicked.
 			remove{
-				Callback c;
-				Callback stub;
+				Callback current;
+				Callback updated;
 				do {
-					c = directoryChosenCallback;
-					stub = (Callback) System.Delegate.Remove (c, value);
-				} while (System.Threading.Interlocked.CompareExchange (ref directoryChosenCallback, stub, c) != c);
+					current = directoryChosenCallback;
+					updated = (Callback) System.Delegate.Remove (current, value);
+				} while (System.Threading.Interlocked.CompareExchange (ref directoryChosenCallback, updated, current) != current);
 			}
 		}
 		
@@ -168,21 +168,21 @@ namespace ObvaZo.Android {
 		public static event Callback ScanEnded{
 			// Same compare-and-swap pattern as FilePicked.
 			add{
-				Callback c;
-				Callback stub;
+				Callback current;
+				Callback updated;
 				do {
-					c = scanEndedCallback;
-					stub = (Callback) System.Delegate.Combine (c, value);
-				} while (System.Threading.Interlocked.CompareExchange (ref scanEndedCallback, stub, c) != c);
+					current = scanEndedCallback;
+					updated = (Callback) System.Delegate.Combine (current, value);
+				} while (System.Threading.Interlocked.CompareExchange (ref scanEndedCallback, updated, current) != current);
 			}
 			// Same compare-and-swap removal as FilePicked.
 			remove{
-				Callback c;
-				Callback stub;
+				Callback current;
+				Callback updated;
 				do {
-					c = scanEndedCallback;
-					stub = (Callback) System.Delegate.Remove (c, value);
-				} while (System.Threading.Interlocked.CompareExchange (ref scanEndedCallback, stub, c) != c);
+					current = scanEndedCallback;
+					updated = (Callback) System.Delegate.Remove (current, value);
+				} while (System.Threading.Interlocked.CompareExchange (ref scanEndedCallback, updated, current) != current);
 			}
 		}
 		
